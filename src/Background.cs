@@ -86,7 +86,7 @@ namespace Chromatism
         {
             // Origin is half the scaled texture size while scale is also applied, so the pivot
             // tracks the centre only when size is 1.
-            SB.Draw(shape, new Microsoft.Xna.Framework.Vector2(posX, posY), null, new Microsoft.Xna.Framework.Graphics.Color(red, green, blue, alpha), rot, new Microsoft.Xna.Framework.Vector2(shape.Width * size / 2, shape.Height * size / 2), size, Microsoft.Xna.Framework.Graphics.SpriteEffects.None, 1);
+            SB.Draw(shape, new Microsoft.Xna.Framework.Vector2(posX, posY), null, new Microsoft.Xna.Framework.Color(red, green, blue, alpha), rot, new Microsoft.Xna.Framework.Vector2(shape.Width * size / 2, shape.Height * size / 2), size, Microsoft.Xna.Framework.Graphics.SpriteEffects.None, 1);
         }
     }
 }

@@ -52,7 +52,7 @@ namespace Chromatism
 
             // Shadow darkens as the ball falls: alpha is a third of posY/screenHeight, reaching
             // about 0.33 at the bottom.
-            Microsoft.Xna.Framework.Graphics.Color ghostC = new Microsoft.Xna.Framework.Graphics.Color(0f, 0f, 0f, posY / (screenHeight*3));
+            Microsoft.Xna.Framework.Color ghostC = new Microsoft.Xna.Framework.Color(0f, 0f, 0f, posY / (screenHeight*3));
             // Above 70 pixels from the bottom the shadow sits fixed at screenHeight-50; lower, it
             // follows 20 pixels under the ball.
             if (posY < screenHeight - 70)
@@ -68,17 +68,17 @@ namespace Chromatism
 
             if (colour == 0)
             {
-                Microsoft.Xna.Framework.Graphics.Color ballColor1 = new Microsoft.Xna.Framework.Graphics.Color(1f, 0f, 0f, 0.8f);
+                Microsoft.Xna.Framework.Color ballColor1 = new Microsoft.Xna.Framework.Color(1f, 0f, 0f, 0.8f);
                 spriteBatch.Draw(ballTex, new Microsoft.Xna.Framework.Vector2(posX, posY), null, ballColor1, 0, new Microsoft.Xna.Framework.Vector2(ballTex.Width / 2, ballTex.Height / 2), 1, Microsoft.Xna.Framework.Graphics.SpriteEffects.None, 0);
             }
             else if (colour == 1)
             {
-                Microsoft.Xna.Framework.Graphics.Color ballColor2 = new Microsoft.Xna.Framework.Graphics.Color(0f, 0f, 1f, 0.8f);
+                Microsoft.Xna.Framework.Color ballColor2 = new Microsoft.Xna.Framework.Color(0f, 0f, 1f, 0.8f);
                 spriteBatch.Draw(ballTex, new Microsoft.Xna.Framework.Vector2(posX, posY), null, ballColor2, 0, new Microsoft.Xna.Framework.Vector2(ballTex.Width / 2, ballTex.Height / 2), 1, Microsoft.Xna.Framework.Graphics.SpriteEffects.None, 0);
             }
             else if (colour == 2)
             {
-                Microsoft.Xna.Framework.Graphics.Color ballColor3 = new Microsoft.Xna.Framework.Graphics.Color(1f, 1f, 0f, 0.8f);
+                Microsoft.Xna.Framework.Color ballColor3 = new Microsoft.Xna.Framework.Color(1f, 1f, 0f, 0.8f);
                 spriteBatch.Draw(ballTex, new Microsoft.Xna.Framework.Vector2(posX, posY), null, ballColor3, 0, new Microsoft.Xna.Framework.Vector2(ballTex.Width / 2, ballTex.Height / 2), 1, Microsoft.Xna.Framework.Graphics.SpriteEffects.None, 0);
             }
         }

@@ -2735,7 +2735,7 @@ namespace Chromatism
         {
             GraphicsDevice.Clear(Color.Black);
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             // The sky is tiled with 10 px of overlap so no gap shows at the seams while it
             // scrolls.

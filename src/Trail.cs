@@ -77,7 +77,7 @@ namespace Chromatism
 
         public void Draw(Microsoft.Xna.Framework.Graphics.SpriteBatch SB, Microsoft.Xna.Framework.Graphics.Texture2D trailTex)
         {
-            SB.Draw(trailTex, new Microsoft.Xna.Framework.Vector2(posX, posY), null, new Microsoft.Xna.Framework.Graphics.Color(red, green, blue, alpha), rot, new Microsoft.Xna.Framework.Vector2(trailTex.Width / 2, trailTex.Height / 2), size, Microsoft.Xna.Framework.Graphics.SpriteEffects.None, 1);
+            SB.Draw(trailTex, new Microsoft.Xna.Framework.Vector2(posX, posY), null, new Microsoft.Xna.Framework.Color(red, green, blue, alpha), rot, new Microsoft.Xna.Framework.Vector2(trailTex.Width / 2, trailTex.Height / 2), size, Microsoft.Xna.Framework.Graphics.SpriteEffects.None, 1);
 
         }
 
