@@ -2973,7 +2973,7 @@ namespace Chromatism
                             }
                             if (players[1].lives > 3)
                             {
-                                spriteBatch.Draw(ballTex2, new Vector2(GraphicsDevice.Viewport.Width - 390, 80), null, Color.White, 0f, new Vector2(ballTex.Width / 4, ballTex.Height / 4), 0.0f, SpriteEffects.None, 1f);
+                                spriteBatch.Draw(ballTex2, new Vector2(GraphicsDevice.Viewport.Width - 390, 80), null, Color.White, 0f, new Vector2(ballTex.Width / 4, ballTex.Height / 4), 0.5f, SpriteEffects.None, 1f);
                             }
                             if (state == 1)
                             {
@@ -3024,7 +3024,7 @@ namespace Chromatism
                                 }
                                 if (players[3].lives > 3)
                                 {
-                                    spriteBatch.Draw(ballTex2, new Vector2(GraphicsDevice.Viewport.Width - 390, GraphicsDevice.Viewport.Height - 80), null, Color.White, 0f, new Vector2(ballTex.Width / 4, ballTex.Height / 4), 0.0f, SpriteEffects.None, 1f);
+                                    spriteBatch.Draw(ballTex2, new Vector2(GraphicsDevice.Viewport.Width - 390, GraphicsDevice.Viewport.Height - 80), null, Color.White, 0f, new Vector2(ballTex.Width / 4, ballTex.Height / 4), 0.5f, SpriteEffects.None, 1f);
                                 }
                                 if (state == 1)
                                 {
