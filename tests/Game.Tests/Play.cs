@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using Chromatism;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -36,6 +37,8 @@ namespace Game.Tests
         int wait;
         Exception failure;
         bool done;
+        int frame;
+        readonly List<(int, Action)> later = new List<(int, Action)>();
 
         Play(Game1 game, int padCount, Func<Play, IEnumerable<int>> script) : base(game)
         {
@@ -84,13 +87,22 @@ namespace Game.Tests
                 wait = 2 * Hold;
                 return;
             }
-            if (--wait > 0)
+            frame++;
+            foreach ((int, Action) due in later.FindAll(l => l.Item1 == frame))
+            {
+                due.Item2();
+            }
+            if (frame > 60 * 120)
+            {
+                failure = new TimeoutException("the script took over two minutes of game time");
+            }
+            else if (--wait > 0)
             {
                 return;
             }
             try
             {
-                if (steps.MoveNext())
+                if (failure == null && steps.MoveNext())
                 {
                     wait = steps.Current;
                     return;
@@ -113,6 +125,99 @@ namespace Game.Tests
         public void Button(int pad, int button, bool down = true)
         {
             SDL_JoystickSetVirtualButton(pads[pad - 1], button, (byte)(down ? 1 : 0));
+        }
+
+        /// <summary>Presses a button of pad 1 to 4 and lets it go after Hold frames; the script
+        /// yields what this returns to go on a further Hold frames later.</summary>
+        public int Tap(int pad, int button)
+        {
+            Button(pad, button);
+            later.Add((frame + Hold, () => Button(pad, button, false)));
+            return 2 * Hold;
+        }
+
+        /// <summary>Waits frame by frame until the condition holds.</summary>
+        public IEnumerable<int> Until(Func<bool> condition)
+        {
+            while (!condition())
+            {
+                yield return 1;
+            }
+        }
+
+        /// <summary>Stops new balls falling, so that only the balls a script puts down reach a
+        /// player; called while the curtains open.</summary>
+        public void Calm()
+        {
+            Set("maxBalls", 0);
+            Set("numBalls", 0);
+            foreach (Ball ball in Get<Ball[]>("ball1"))
+            {
+                ball.moving = false;
+                ball.posY = 800;
+            }
+        }
+
+        /// <summary>Releases a still ball of that colour on the player, who meets it next frame.</summary>
+        public int PutBall(Player player, int colour)
+        {
+            Ball ball = Get<Ball[]>("ball1")[0];
+            ball.posX = player.posX;
+            ball.posY = player.posY;
+            ball.colour = colour;
+            ball.speed = 0;
+            ball.moving = true;
+            Set("numBalls", Get<int>("numBalls") + 1);
+            return 2;
+        }
+
+        /// <summary>Claims the game on pad 1 (if not yet) and opens a single-player game.</summary>
+        public IEnumerable<int> StartSinglePlayer()
+        {
+            yield return Tap(1, Start);
+            yield return Tap(1, A);
+            Assert.Equal(-1, State);
+            Calm();
+            foreach (int f in Until(() => State == 1))
+            {
+                yield return f;
+            }
+        }
+
+        /// <summary>Claims the game on pad 1 and opens a game for that many players, pads 1 up.</summary>
+        public IEnumerable<int> StartMultiPlayer(int count, bool firstToThousand)
+        {
+            yield return Tap(1, Start);
+            yield return Tap(1, Down);
+            yield return Tap(1, A);
+            for (int i = 2; i < count; i++)
+            {
+                yield return Tap(1, Down);
+            }
+            yield return Tap(1, A);
+            if (!firstToThousand)
+            {
+                yield return Tap(1, Down);
+            }
+            yield return Tap(1, A);
+            Assert.Equal(8, State);
+            for (int pad = 2; pad <= count; pad++)
+            {
+                yield return Tap(pad, Start);
+            }
+            Assert.Equal(-8, State);
+            Calm();
+            foreach (int f in Until(() => State == 1))
+            {
+                yield return f;
+            }
+        }
+
+        /// <summary>The volume an XACT category of the game is set to.</summary>
+        public float Volume(string category)
+        {
+            AudioCategory audio = Get<AudioEngine>("engine").GetCategory(category);
+            return ((float[])typeof(AudioCategory).GetField("_volume", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(audio))[0];
         }
 
         /// <summary>Moves the left stick of pad 1 to 4; y is positive downward, as SDL has it.</summary>
