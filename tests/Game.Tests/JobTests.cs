@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using Chromatism;
-using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.GamerServices;
 using Xunit;
@@ -39,10 +38,7 @@ namespace Game.Tests
                 Game1.HighScore[] table = play.Get<Game1.HighScore[]>("highScore1");
                 Assert.Equal(new[] { 10000, 8000, 6000, 4000, 2000 }, table.Select(h => h.score));
                 Assert.All(table, h => Assert.Equal("", h.name));
-                for (int i = 0; i < 5; i++)
-                {
-                    Assert.True(File.Exists(Path.Combine(storage, "ChromatismHiScore" + i + ".xml")));
-                }
+                Assert.Equal(new[] { "0", "1", "2", "3", "4" }, Directory.GetFiles(storage, "*.xml").Select(f => f[^5].ToString()).OrderBy(n => n));
             }
         }
 
@@ -233,7 +229,7 @@ namespace Game.Tests
 
         static string[] Saved(string storage, int slot)
         {
-            XDocument xml = XDocument.Load(Path.Combine(storage, "ChromatismHiScore" + slot + ".xml"));
+            XDocument xml = XDocument.Load(Directory.GetFiles(storage, "*" + slot + ".xml").Single());
             return new[] { xml.Root.Element("name").Value, xml.Root.Element("score").Value };
         }
 
