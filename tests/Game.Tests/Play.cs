@@ -56,7 +56,7 @@ namespace Game.Tests
 
         /// <summary>Runs a new game with that many pads until the script ends or fails, or with
         /// gameExits until the game ends by itself before the script does.</summary>
-        public static Game1 Run(int padCount, Func<Play, IEnumerable<int>> script, bool gameExits = false)
+        public static void Run(int padCount, Func<Play, IEnumerable<int>> script, bool gameExits = false)
         {
             Game1 game = new Game1();
             Play play = new Play(game, padCount, script);
@@ -67,7 +67,6 @@ namespace Game.Tests
                 throw new Exception("The script failed", play.failure);
             }
             Assert.True(play.done != gameExits, gameExits ? "the game did not end" : "the game ended before the script did");
-            return game;
         }
 
         public override void Update(GameTime gameTime)
@@ -100,23 +99,26 @@ namespace Game.Tests
             {
                 return;
             }
-            try
+            else
             {
-                if (failure == null && steps.MoveNext())
+                try
                 {
-                    wait = steps.Current;
-                    return;
+                    if (steps.MoveNext())
+                    {
+                        wait = steps.Current;
+                        return;
+                    }
+                    done = true;
                 }
-                done = true;
+                catch (Exception e)
+                {
+                    failure = e;
+                }
             }
-            catch (Exception e)
+            // Detaches this game's pads (a real pad refuses), so that the next game starts with none.
+            for (int i = SDL_NumJoysticks() - 1; i >= 0; i--)
             {
-                failure = e;
-            }
-            // Only virtual pads are attached here: the next game starts with none.
-            while (SDL_NumJoysticks() > 0)
-            {
-                SDL_JoystickDetachVirtual(0);
+                SDL_JoystickDetachVirtual(i);
             }
             Game.Exit();
         }
