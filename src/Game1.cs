@@ -1094,7 +1094,7 @@ namespace Chromatism
                         paused = 1;
                     }
                 }
-                if (players[paused - 1].padState.Buttons.A == ButtonState.Pressed)
+                if (players[paused - 1].padState.Buttons.A == ButtonState.Pressed && players[paused - 1].pressStart == false)
                 {
                     if (menuOpt == 0)
                     {

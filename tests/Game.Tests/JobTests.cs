@@ -145,6 +145,16 @@ namespace Game.Tests
                 {
                     yield return f;
                 }
+                // Start while A thrusts: the held A does not pick Resume.
+                play.Button(1, Play.A);
+                yield return Play.Hold;
+                yield return play.Tap(1, Play.Start);
+                Assert.Equal(2, play.State);
+                play.Button(1, Play.A, false);
+                yield return Play.Hold;
+                yield return play.Tap(1, Play.Start);
+                Assert.Equal(1, play.State);
+
                 yield return play.Tap(1, Play.Start);
                 Assert.Equal(2, play.State);
                 float y = play.Players[0].posY;
