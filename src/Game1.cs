@@ -1909,13 +1909,13 @@ namespace Chromatism
                             {
                                 // A dead player tilts toward -π/2 in steps of π/20. It snaps there
                                 // once within ±π/20 so the angle cannot overshoot back and forth.
-                                if (p.rot > -(Math.PI / 2 + Math.PI / 20))
+                                if (p.rot > -(Math.PI / 2 - Math.PI / 20))
                                 {
-                                    p.rot -= -MathHelper.PiOver4 / 5;
+                                    p.rot -= MathHelper.PiOver4 / 5;
                                 }
-                                else if (p.rot < -(Math.PI / 2 - Math.PI / 20))
+                                else if (p.rot < -(Math.PI / 2 + Math.PI / 20))
                                 {
-                                    p.rot += -MathHelper.PiOver4 / 5;
+                                    p.rot += MathHelper.PiOver4 / 5;
                                 }
                                 else
                                 {
@@ -2630,8 +2630,7 @@ namespace Chromatism
 
 
 
-                // On the win screen, losers fall off the bottom while tilting and spinning like a
-                // dead player.
+                // On the win screen, losers fall off the bottom while tilting like a dead player.
                 foreach (Player p in players)
                 {
                     if (!p.winner)
@@ -2640,13 +2639,13 @@ namespace Chromatism
                         {
 
                             p.speedY += 0.2f;
-                            if (p.rot > -(Math.PI / 2 + Math.PI / 20))
+                            if (p.rot > -(Math.PI / 2 - Math.PI / 20))
                             {
-                                p.rot -= -MathHelper.PiOver4 / 5;
+                                p.rot -= MathHelper.PiOver4 / 5;
                             }
-                            else if (p.rot < -(Math.PI / 2 - Math.PI / 20))
+                            else if (p.rot < -(Math.PI / 2 + Math.PI / 20))
                             {
-                                p.rot += -MathHelper.PiOver4 / 5;
+                                p.rot += MathHelper.PiOver4 / 5;
                             }
                             else
                             {

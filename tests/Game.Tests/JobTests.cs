@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using Chromatism;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.GamerServices;
 using Xunit;
@@ -205,6 +206,8 @@ namespace Game.Tests
                 p.score = 7000;
                 p.lives = 1;
                 p.colTime = 2;
+                p.posY = 100;
+                p.speedY = 0;
                 yield return play.PutBall(p, 2);
                 Assert.True(p.dead);
                 Assert.Equal(1, play.State);
@@ -219,6 +222,8 @@ namespace Game.Tests
                 // Not before 0.8 s and a release of every button.
                 yield return play.Tap(1, Play.A);
                 Assert.Equal(1, play.State);
+                // Falling, the dead pilot has tilted to lie flat.
+                Assert.Equal(-MathHelper.PiOver2, p.rot);
                 yield return 50;
                 yield return play.Tap(1, Play.A);
                 Assert.Equal(-2, play.State);
@@ -308,6 +313,8 @@ namespace Game.Tests
                 Assert.Equal(3, play.State);
                 Assert.Equal("Player 2 wins!!", play.Get<string>("win"));
                 yield return 70;
+                // The loser has tilted flat as it falls.
+                Assert.Equal(-MathHelper.PiOver2, play.Players[0].rot);
                 yield return play.Tap(1, Play.A);
                 Assert.Equal(3, play.State);
                 yield return play.Tap(2, Play.A);
