@@ -2071,6 +2071,7 @@ namespace Chromatism
                                                         }
                                                     }
                                                     deathExit = false;
+                                                    deathTime = 0f;
 
                                                     // The new score is placed at the first slot it
                                                     // beats, and lower entries are shifted down one

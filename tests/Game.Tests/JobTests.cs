@@ -231,6 +231,18 @@ namespace Game.Tests
                 {
                     yield return f;
                 }
+
+                // The next game's death screen waits its 0.8 s again.
+                foreach (int f in play.StartSinglePlayer())
+                {
+                    yield return f;
+                }
+                p = play.Players[0];
+                p.lives = 1;
+                p.colTime = 2;
+                yield return play.PutBall(p, 2);
+                yield return play.Tap(1, Play.A);
+                Assert.Equal(1, play.State);
             }
 
             IEnumerable<int> Loaded(Play play)
