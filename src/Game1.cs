@@ -69,7 +69,7 @@ namespace Chromatism
         int numBalls;
         int maxBalls;
         string defaultName = "";
-        string resulty = "";
+        string gamertag = "";
         SignedInGamer gamer;
         IAsyncResult result2;
 
@@ -788,11 +788,11 @@ namespace Chromatism
                     }
                     if (gamer != null)
                     {
-                        resulty = gamer.Gamertag;
+                        gamertag = gamer.Gamertag;
                     }
                     else
                     {
-                        resulty = "";
+                        gamertag = "";
                     }
                 }
             }
@@ -1564,7 +1564,7 @@ namespace Chromatism
 
 
                     }
-                    defaultName = resulty;
+                    defaultName = gamertag;
 
                     foreach (Player p in players)
                     {
