@@ -278,7 +278,7 @@ namespace Chromatism
 
             trail1 = new Trail[trailNum];
 
-            for (int i = 0; i < 200; i++)
+            for (int i = 0; i < trailNum; i++)
             {
                 trail1[i] = new Trail();
             }
