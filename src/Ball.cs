@@ -68,18 +68,15 @@ namespace Chromatism
 
             if (colour == 0)
             {
-                Microsoft.Xna.Framework.Color ballColor1 = new Microsoft.Xna.Framework.Color(1f, 0f, 0f, 0.8f);
-                spriteBatch.Draw(ballTex, new Microsoft.Xna.Framework.Vector2(posX, posY), null, ballColor1, 0, new Microsoft.Xna.Framework.Vector2(ballTex.Width / 2, ballTex.Height / 2), 1, Microsoft.Xna.Framework.Graphics.SpriteEffects.None, 0);
+                spriteBatch.Draw(ballTex, new Microsoft.Xna.Framework.Vector2(posX, posY), null, new Microsoft.Xna.Framework.Color(1f, 0f, 0f, 0.8f), 0, new Microsoft.Xna.Framework.Vector2(ballTex.Width / 2, ballTex.Height / 2), 1, Microsoft.Xna.Framework.Graphics.SpriteEffects.None, 0);
             }
             else if (colour == 1)
             {
-                Microsoft.Xna.Framework.Color ballColor2 = new Microsoft.Xna.Framework.Color(0f, 0f, 1f, 0.8f);
-                spriteBatch.Draw(ballTex, new Microsoft.Xna.Framework.Vector2(posX, posY), null, ballColor2, 0, new Microsoft.Xna.Framework.Vector2(ballTex.Width / 2, ballTex.Height / 2), 1, Microsoft.Xna.Framework.Graphics.SpriteEffects.None, 0);
+                spriteBatch.Draw(ballTex, new Microsoft.Xna.Framework.Vector2(posX, posY), null, new Microsoft.Xna.Framework.Color(0f, 0f, 1f, 0.8f), 0, new Microsoft.Xna.Framework.Vector2(ballTex.Width / 2, ballTex.Height / 2), 1, Microsoft.Xna.Framework.Graphics.SpriteEffects.None, 0);
             }
             else if (colour == 2)
             {
-                Microsoft.Xna.Framework.Color ballColor3 = new Microsoft.Xna.Framework.Color(1f, 1f, 0f, 0.8f);
-                spriteBatch.Draw(ballTex, new Microsoft.Xna.Framework.Vector2(posX, posY), null, ballColor3, 0, new Microsoft.Xna.Framework.Vector2(ballTex.Width / 2, ballTex.Height / 2), 1, Microsoft.Xna.Framework.Graphics.SpriteEffects.None, 0);
+                spriteBatch.Draw(ballTex, new Microsoft.Xna.Framework.Vector2(posX, posY), null, new Microsoft.Xna.Framework.Color(1f, 1f, 0f, 0.8f), 0, new Microsoft.Xna.Framework.Vector2(ballTex.Width / 2, ballTex.Height / 2), 1, Microsoft.Xna.Framework.Graphics.SpriteEffects.None, 0);
             }
         }
     }
