@@ -20,7 +20,7 @@ namespace Chromatism
         public float rotDif;
         public bool dying;
         /// <summary>
-        /// A new Random per instance; several made in the same tick share a seed and match.
+        /// A new Random per instance, each seeded on its own; nothing in this class draws from it.
         /// </summary>
         Random rand = new Random();
 
