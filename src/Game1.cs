@@ -30,7 +30,7 @@ namespace Chromatism
         Texture2D circle, explosion, flower, heart, rect, splodge, triangle;
         Texture2D hills, sky;
         Texture2D jetmanHappy, help, jetmanHappier;
-        Texture2D one, two, three, four,jetShadow,shadow2,shades;
+        Texture2D one, two, three, four,jetShadow,shadowTex,shades;
 
         SoundEffect hitGood, hitGood2, hitBad,life;
 
@@ -242,7 +242,7 @@ namespace Chromatism
             shades = Content.Load<Texture2D>("shades");
 
             help=Content.Load<Texture2D>("help");
-            shadow2 = Content.Load<Texture2D>("shadow");
+            shadowTex = Content.Load<Texture2D>("shadow");
             jetShadow = Content.Load<Texture2D>("shadow2");
 
             hitGood = Content.Load<SoundEffect>("blip");
@@ -2878,7 +2878,7 @@ namespace Chromatism
                             // The shadow on the ground grows darker and larger as the body nears
                             // the floor. At posY2 = 720 its alpha is 1/3 and its scale is 1.
                             shadow = new Color(0f, 0f, 0f, p.posY2 / (GraphicsDevice.Viewport.Height * 3));
-                            spriteBatch.Draw(shadow2, new Vector2(p.posX - 30, GraphicsDevice.Viewport.Height - 50), null, shadow, p.rot2, new Vector2(JetMan3.Width / 2, JetMan3.Height / 2), p.posY2 / GraphicsDevice.Viewport.Height, SpriteEffects.None, 0);
+                            spriteBatch.Draw(shadowTex, new Vector2(p.posX - 30, GraphicsDevice.Viewport.Height - 50), null, shadow, p.rot2, new Vector2(JetMan3.Width / 2, JetMan3.Height / 2), p.posY2 / GraphicsDevice.Viewport.Height, SpriteEffects.None, 0);
                             if (numPlayers > 1)
                             {
                                 if (p == players[0])
