@@ -2744,7 +2744,7 @@ namespace Chromatism
                 spriteBatch.Draw(sky, new Vector2(skypos - sky.Width + 10, 0), Color.White);
             }
             spriteBatch.Draw(sky, new Vector2(skypos, 0), Color.White);
-            if (skypos <= -sky.Width + (10 * 128))
+            if (skypos <= -sky.Width + GraphicsDevice.Viewport.Width)
             {
                 spriteBatch.Draw(sky, new Vector2(skypos + sky.Width - 10, 0), Color.White);
             }
