@@ -10,7 +10,7 @@ namespace Chromatism
         public float speed;
         public bool moving;
         public float maxSpeed;
-        System.Random randomize = new Random();
+        Random randomize = new Random();
 
         public Ball()
         {
