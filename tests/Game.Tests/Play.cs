@@ -59,6 +59,9 @@ namespace Game.Tests
         public static void Run(int padCount, Func<Play, IEnumerable<int>> script, bool gameExits = false)
         {
             Game1 game = new Game1();
+            // One Update per tick: pads change only between ticks, so a late tick must not run a
+            // whole tap in catch-up Updates; a busy machine plays slower instead.
+            game.MaxElapsedTime = game.TargetElapsedTime;
             Play play = new Play(game, padCount, script);
             game.Components.Add(play);
             game.Run();
